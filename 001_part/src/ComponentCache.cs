@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
-using TordeLor.Common;
-using TordeLor.Common.UI;
+using ReliefJet.Common;
+using ReliefJet.Common.UI;
+using ReliefJet.Engine;
 using Image = System.Drawing.Image;
 
 /// <summary>
@@ -31,5 +32,37 @@ internal static class ComponentCache
 		ComponentCache.propertiesControlCache = new Dictionary<string, IComponentPropertiesControl>();
 		ComponentCache.editorControlCache = new Dictionary<string, IComponentPropertiesControl>();
 		ComponentCache.imageCache = new Dictionary<string, Image>();
+	}
+
+	/// <summary>
+	/// The icon of a utility file: the PNG file of the same name beside it, or null when there is
+	/// none.
+	/// </summary>
+	public static Image jb(string file)
+	{
+		Image image;
+		if (!ComponentCache.imageCache.TryGetValue(file, out image))
+		{
+			string path = Path.ChangeExtension(file, ".png");
+			image = File.Exists(path) ? Image.FromFile(path) : null;
+			ComponentCache.imageCache.Add(file, image);
+		}
+		return image;
+	}
+
+	/// <summary>
+	/// The properties control of a loaded component, made once for its use as input and once for its
+	/// use as a component.
+	/// </summary>
+	public static IComponentPropertiesControl bq(string component, bool input = false)
+	{
+		Dictionary<string, IComponentPropertiesControl> cache = input ? ComponentCache.editorControlCache : ComponentCache.propertiesControlCache;
+		IComponentPropertiesControl control;
+		if (!cache.TryGetValue(component, out control))
+		{
+			control = ComponentInfo.Find(component).CreatePropertiesControl();
+			cache.Add(component, control);
+		}
+		return control;
 	}
 }

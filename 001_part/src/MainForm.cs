@@ -1035,6 +1035,10 @@ internal sealed class MainForm : Form
 			{
 				vtcMain.TabPages.Insert(0, tpStart);
 			}
+			if (!vtcMain.TabPages.Contains(tpOptions))
+			{
+				vtcMain.TabPages.Insert(1, tpOptions);
+			}
 			vtcMain.TabPages.Remove(tpLoading);
 		}
 		vtcMain.ResumeLayout();

@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
+using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
-using TordeLor.Common;
-using TordeLor.Common.UI;
+using ReliefJet.Common;
+using ReliefJet.Common.UI;
 
 internal sealed partial class TabbedEditorForm : Form
 {
@@ -61,5 +64,72 @@ internal sealed partial class TabbedEditorForm : Form
 			num--;
 		}
 		base.OnClosed(e);
+	}
+
+	/// <summary>
+	/// Shows one tab for each properties control of the dictionary, editing the collection paired
+	/// with it.
+	/// </summary>
+	public void bx(OrderedDictionary properties)
+	{
+		foreach (DictionaryEntry entry in properties)
+		{
+			IComponentPropertiesControl componentPropertiesControl = (IComponentPropertiesControl)entry.Key;
+			componentPropertiesControl.Properties = new DataCollection[] { (DataCollection)entry.Value };
+			componentPropertiesControl.PropertiesChanged += new EventHandler(this.bx);
+			TabPage tabPage = new TabPage(((Control)componentPropertiesControl).Text);
+			tabPage.Controls.Add((Control)componentPropertiesControl);
+			this.tabControl.TabPages.Add(tabPage);
+		}
+	}
+
+	/// <summary>
+	/// Marks whether the properties were changed; OK is enabled only once they were.
+	/// </summary>
+	private void bx(bool changed)
+	{
+		this.changed = changed;
+		this.okButton.Enabled = changed;
+	}
+
+	private void bx(object sender, EventArgs e)
+	{
+		this.bx(true);
+	}
+
+	private void bz()
+	{
+		this.tabControl.SelectedIndex = 0;
+	}
+
+	private void bx()
+	{
+		this.okButton = new Button();
+		this.cancelButton = new Button();
+		this.tabControl = new TabControl();
+		this.SuspendLayout();
+		this.tabControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+		this.tabControl.Location = new Point(8, 8);
+		this.tabControl.Size = new Size(424, 300);
+		this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+		this.okButton.DialogResult = DialogResult.OK;
+		this.okButton.Location = new Point(264, 316);
+		this.okButton.Size = new Size(80, 26);
+		this.okButton.Text = "OK";
+		this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+		this.cancelButton.DialogResult = DialogResult.Cancel;
+		this.cancelButton.Location = new Point(352, 316);
+		this.cancelButton.Size = new Size(80, 26);
+		this.cancelButton.Text = "Cancel";
+		this.AcceptButton = this.okButton;
+		this.CancelButton = this.cancelButton;
+		this.ClientSize = new Size(440, 350);
+		this.Controls.Add(this.tabControl);
+		this.Controls.Add(this.okButton);
+		this.Controls.Add(this.cancelButton);
+		this.ShowInTaskbar = false;
+		this.StartPosition = FormStartPosition.CenterParent;
+		this.Text = "Properties";
+		this.ResumeLayout(false);
 	}
 }

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Resources;
 using System.Security.Principal;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using ReliefJet.Common.Shared;
 using ReliefJet.Component.Outlook.Native;
 using ReliefJet.Controls.WinForms;
@@ -244,6 +247,193 @@ internal sealed partial class MainForm : System.Windows.Forms.Form
     {
         // F1 behaves like a click on the help button.
         helpButton.PerformClick();
+    }
+
+    private const string CurrentUser = @"HKEY_CURRENT_USER\";
+
+    /// <summary>
+    /// The settings controls, each with the registry key that holds its value under the control's
+    /// name.
+    /// </summary>
+    private Dictionary<Control, string> GetSettingKeys()
+    {
+        return new Dictionary<Control, string>
+        {
+            { textBox1, applicationKey },
+            { checkBox1, applicationKey },
+            { checkBox8, applicationKey },
+            { checkBox2, optionsKey },
+            { checkBox4, preferencesKey },
+            { comboBox1, preferencesKey },
+            { checkBox3, securityKey },
+            { checkBox5, securityKey },
+            { checkBox6, securityKey },
+            { checkBox7, commonKey }
+        };
+    }
+
+    /// <summary>
+    /// Loads the settings of the current user into the controls; a setting never saved keeps the
+    /// designer's value.
+    /// </summary>
+    private void Init()
+    {
+        foreach (KeyValuePair<Control, string> setting in GetSettingKeys())
+        {
+            object value = Registry.GetValue(CurrentUser + setting.Value, setting.Key.Name, null);
+            if (value is string)
+            {
+                setting.Key.Text = (string)value;
+            }
+            else if (setting.Key is CheckBox && value != null)
+            {
+                ((CheckBox)setting.Key).Checked = (int)value != 0;
+            }
+            else if (value != null)
+            {
+                ((ComboBox)setting.Key).SelectedIndex = (int)value;
+            }
+        }
+        string[] accounts = Registry.GetValue(CurrentUser + applicationKey, accountsListBox.Name, null) as string[];
+        for (int i = 0; accounts != null && accountsListBox.Enabled && i < accountsListBox.Items.Count; i++)
+        {
+            accountsListBox.SetItemChecked(i, Array.IndexOf(accounts, accountsListBox.Items[i]) >= 0);
+        }
+    }
+
+    /// <summary>Lists the profile's own mailboxes, ticked where their rules are to run.</summary>
+    private void UpdateUserRulesAndMailboxes()
+    {
+        dataGridView1.Rows.Clear();
+        foreach (MailStore mailbox in OutlookExecutor.Logon.Mailboxes)
+        {
+            dataGridView1.Rows.Add(Equals(1, Registry.GetValue(CurrentUser + applicationKey + "\\" + dataGridView1.Name, mailbox.Name, 0)), mailbox.Name, mailbox.Address);
+        }
+    }
+
+    /// <summary>Lists the shared mailbox stores of the profile, each with the account chosen for it.</summary>
+    private void ListSharedMailboxStores()
+    {
+        string[] accounts = OutlookExecutor.Logon.EmailAccounts;
+        dataGridViewComboBoxColumn1.Items.Clear();
+        dataGridViewComboBoxColumn1.Items.AddRange(accounts);
+        dataGridView2.Rows.Clear();
+        foreach (MailStore store in OutlookExecutor.Logon.SharedStores)
+        {
+            string account = Registry.GetValue(CurrentUser + applicationKey + "\\" + dataGridView2.Name, store.Name, null) as string;
+            dataGridView2.Rows.Add(ImageCatalog.GetImage7(), Array.IndexOf(accounts, account) < 0 ? null : account, store.Name, store.Owner, store.Address, store.Kind);
+        }
+    }
+
+    /// <summary>Writes every setting under the given registry root.</summary>
+    private void SaveSettings(string root)
+    {
+        foreach (KeyValuePair<Control, string> setting in GetSettingKeys())
+        {
+            CheckBox checkBox = setting.Key as CheckBox;
+            ComboBox comboBox = setting.Key as ComboBox;
+            Registry.SetValue(root + setting.Value, setting.Key.Name, checkBox != null ? (checkBox.Checked ? 1 : 0) : comboBox != null ? comboBox.SelectedIndex : (object)setting.Key.Text);
+        }
+        if (accountsListBox.Enabled)
+        {
+            Registry.SetValue(root + applicationKey, accountsListBox.Name, accountsListBox.CheckedItems.Cast<string>().ToArray());
+        }
+        foreach (DataGridViewRow row in dataGridView1.Rows)
+        {
+            Registry.SetValue(root + applicationKey + "\\" + dataGridView1.Name, (string)row.Cells[1].Value, (bool)row.Cells[0].Value ? 1 : 0);
+        }
+        foreach (DataGridViewRow row in dataGridView2.Rows)
+        {
+            Registry.SetValue(root + applicationKey + "\\" + dataGridView2.Name, (string)row.Cells[2].Value, row.Cells[1].Value ?? string.Empty);
+        }
+    }
+
+    /// <summary>The caption of the tab holding the check box is the check box's text, marked while it is off.</summary>
+    private void UpdateTabPageText(CheckBox checkBox)
+    {
+        Control page = checkBox.Parent;
+        while (!(page is TabPage))
+        {
+            page = page.Parent;
+        }
+        page.Text = checkBox.Checked ? checkBox.Text : checkBox.Text + " (off)";
+    }
+
+    private void TextBox1_TextChanged(object sender, EventArgs e)
+    {
+        // Copies need a folder, so their check box is enabled only while one is given.
+        checkBox1.Enabled = textBox1.Text.Length != 0;
+        toolTip.SetToolTip(textBox1, textBox1.Text);
+        saveButton.Enabled = true;
+    }
+
+    private void Setting_Changed(object sender, EventArgs e)
+    {
+        saveButton.Enabled = true;
+    }
+
+    private void TabCheckBox_CheckedChanged(object sender, EventArgs e)
+    {
+        UpdateTabPageText((CheckBox)sender);
+        saveButton.Enabled = true;
+    }
+
+    private void BrowseButton_Click(object sender, EventArgs e)
+    {
+        folderBrowserDialog.SelectedPath = textBox1.Text;
+        if (DialogResult.OK == folderBrowserDialog.ShowDialog(this))
+        {
+            textBox1.Text = folderBrowserDialog.SelectedPath;
+        }
+    }
+
+    /// <summary>Ticks every account of the profile, or clears them all when all are ticked.</summary>
+    private void AccountsButton_Click(object sender, EventArgs e)
+    {
+        bool check = accountsListBox.CheckedItems.Count < accountsListBox.Items.Count;
+        for (int i = 0; i < accountsListBox.Items.Count; i++)
+        {
+            accountsListBox.SetItemChecked(i, check);
+        }
+    }
+
+    /// <summary>Writes the settings for every user of this machine, which needs administrator rights.</summary>
+    private void AdminButton_Click(object sender, EventArgs e)
+    {
+        SaveSettings(@"HKEY_LOCAL_MACHINE\");
+    }
+
+    /// <summary>Starts the program again with administrator rights and closes this copy.</summary>
+    private void ElevateButton_Click(object sender, EventArgs e)
+    {
+        Process.Start(new ProcessStartInfo(Application.ExecutablePath) { Verb = "runas", UseShellExecute = true });
+        Close();
+    }
+
+    private void PurchaseButton_Click(object sender, EventArgs e)
+    {
+        ReliefJet.Controls.WinForms.RegisterForm registerForm = new ReliefJet.Controls.WinForms.RegisterForm(ReliefJet.Controls.WinForms.WebSource.Register, null, null);
+        registerForm.Font = Font;
+        if (DialogResult.OK == registerForm.ShowDialog(this))
+        {
+            Controls.Remove(purchaseButton);
+        }
+    }
+
+    private void HelpButton_Click(object sender, EventArgs e)
+    {
+        Help.ShowHelp(this, StringTable.Get(1008046295));
+    }
+
+    private void SaveButton_Click(object sender, EventArgs e)
+    {
+        SaveSettings(CurrentUser);
+        saveButton.Enabled = false;
+    }
+
+    private void CloseButton_Click(object sender, EventArgs e)
+    {
+        Close();
     }
 
     private sealed class ValueHolder

@@ -1,0 +1,10 @@
+using System.Resources;
+
+/// <summary>The about page's RTF template, from RtfTemplateProvider.resx; it holds the description's placeholder.</summary>
+internal static class RtfTemplateProvider
+{
+	public static string io()
+	{
+		return new ResourceManager(typeof(RtfTemplateProvider)).GetString("io");
+	}
+}
