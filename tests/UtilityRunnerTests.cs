@@ -191,11 +191,13 @@ public class UtilityRunnerTests : IDisposable
 		Favor(null, Sample, Write("Other", "<utility name='Other' version='1.0'><description>Second</description><component>Report</component></utility>"));
 		Open();
 		Assert.Equal("Reports the items of a mailbox folder.", Get<Label>("lblDescription").Text);
+		Assert.NotNull(Get<PictureBox>("pbArgSchemaIcon").Image);
 		Assert.Equal("The properties are invalid. Click Edit to complete them.", Get<Label>("lblErrors").Text);
 		Assert.Equal(Color.Red, Get<Label>("lblErrors").ForeColor);
 		Assert.False(Get<Button>("btnStart").Enabled);
 		Get<ComboBox>("cbRecent").SelectedIndex = 1;
 		Assert.Equal("Second", Get<Label>("lblDescription").Text);
+		Assert.Null(Get<PictureBox>("pbArgSchemaIcon").Image);
 		form.Close();
 		Open();
 		Assert.Equal("Other", Get<ComboBox>("cbRecent").Text);
