@@ -156,7 +156,11 @@ namespace ReliefJet.Controls.WinForms
 		{
 			return IntPtr.Zero;
 		}
+	}
 
+	internal static class Dialogs
+	{
+		/// <summary>Puts the buttons in a row at the bottom of the dialog; the first is its accept button.</summary>
 		internal static void AddButtons(Form form, params Button[] buttons)
 		{
 			FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
@@ -178,7 +182,7 @@ namespace ReliefJet.Controls.WinForms
 			status.Text = message;
 			Controls.Add(status);
 			Controls.Add(new TextBox { Dock = DockStyle.Top });
-			NativeMethods.AddButtons(this, register, new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
+			Dialogs.AddButtons(this, register, new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
 		}
 
 		public LicenseType License { get; private set; }
@@ -199,7 +203,7 @@ namespace ReliefJet.Controls.WinForms
 		{
 			Text = "Utilities";
 			Controls.Add(list);
-			NativeMethods.AddButtons(this, new Button { Text = "OK", DialogResult = DialogResult.OK }, new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
+			Dialogs.AddButtons(this, new Button { Text = "OK", DialogResult = DialogResult.OK }, new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
 		}
 
 		public string[] FavoriteFiles

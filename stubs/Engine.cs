@@ -158,19 +158,25 @@ namespace ReliefJet.Engine
 					}, null);
 				}
 			};
-			if (background)
-			{
-				new Thread(load) { IsBackground = true }.Start();
-			}
-			else
-			{
-				load();
-			}
+			Run(load, background);
 		}
 
 		public static void Stop()
 		{
 			stopped = true;
+		}
+
+		/// <summary>Does the work on a background thread, or at once on this one.</summary>
+		internal static void Run(ThreadStart work, bool background)
+		{
+			if (background)
+			{
+				new Thread(work) { IsBackground = true }.Start();
+			}
+			else
+			{
+				work();
+			}
 		}
 	}
 
@@ -402,14 +408,7 @@ namespace ReliefJet.Executor.Generic
 				IsRunning = false;
 				context.Post(delegate { completed(error); }, null);
 			};
-			if (background)
-			{
-				new Thread(run) { IsBackground = true }.Start();
-			}
-			else
-			{
-				run();
-			}
+			Loader.Run(run, background);
 		}
 
 		public static void Stop()

@@ -301,13 +301,19 @@ internal sealed partial class MainForm : System.Windows.Forms.Form
         }
     }
 
+    /// <summary>The key, below the application's key, that holds what the user chose in the grid's rows.</summary>
+    private static string GetGridKey(DataGridView grid)
+    {
+        return applicationKey + "\\" + grid.Name;
+    }
+
     /// <summary>Lists the profile's own mailboxes, ticked where their rules are to run.</summary>
     private void UpdateUserRulesAndMailboxes()
     {
         dataGridView1.Rows.Clear();
         foreach (MailStore mailbox in OutlookExecutor.Logon.Mailboxes)
         {
-            dataGridView1.Rows.Add(Equals(1, Registry.GetValue(CurrentUser + applicationKey + "\\" + dataGridView1.Name, mailbox.Name, 0)), mailbox.Name, mailbox.Address);
+            dataGridView1.Rows.Add(Equals(1, Registry.GetValue(CurrentUser + GetGridKey(dataGridView1), mailbox.Name, 0)), mailbox.Name, mailbox.Address);
         }
     }
 
@@ -320,7 +326,7 @@ internal sealed partial class MainForm : System.Windows.Forms.Form
         dataGridView2.Rows.Clear();
         foreach (MailStore store in OutlookExecutor.Logon.SharedStores)
         {
-            string account = Registry.GetValue(CurrentUser + applicationKey + "\\" + dataGridView2.Name, store.Name, null) as string;
+            string account = Registry.GetValue(CurrentUser + GetGridKey(dataGridView2), store.Name, null) as string;
             dataGridView2.Rows.Add(ImageCatalog.GetImage7(), Array.IndexOf(accounts, account) < 0 ? null : account, store.Name, store.Owner, store.Address, store.Kind);
         }
     }
@@ -340,11 +346,11 @@ internal sealed partial class MainForm : System.Windows.Forms.Form
         }
         foreach (DataGridViewRow row in dataGridView1.Rows)
         {
-            Registry.SetValue(root + applicationKey + "\\" + dataGridView1.Name, (string)row.Cells[1].Value, (bool)row.Cells[0].Value ? 1 : 0);
+            Registry.SetValue(root + GetGridKey(dataGridView1), (string)row.Cells[1].Value, (bool)row.Cells[0].Value ? 1 : 0);
         }
         foreach (DataGridViewRow row in dataGridView2.Rows)
         {
-            Registry.SetValue(root + applicationKey + "\\" + dataGridView2.Name, (string)row.Cells[2].Value, row.Cells[1].Value ?? string.Empty);
+            Registry.SetValue(root + GetGridKey(dataGridView2), (string)row.Cells[2].Value, row.Cells[1].Value ?? string.Empty);
         }
     }
 
