@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Security.Principal;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using ReliefJet.Engine.Component.Outlook;
@@ -120,10 +121,16 @@ public class MailProfileSettingsTests : IDisposable
 	}
 
 	[Fact]
-	public void AdministratorWritesTheSettingsForAllUsers()
+	public void OnlyAnAdministratorWritesTheSettingsForAllUsers()
 	{
 		Open();
-		Assert.Null(Get<Button>("elevateButton").Parent);
+		if (!new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator))
+		{
+			Assert.False(Get<Button>("adminButton").Enabled);
+			Assert.NotNull(Get<Button>("elevateButton").Parent);
+			return;
+		}
+		Assert.Null(Get<Button>("elevateButton").Parent ?? Get<Label>("adminLabel").Parent);
 		Get<CheckBox>("checkBox5").Checked = true;
 		Get<Button>("adminButton").PerformClick();
 		Assert.Equal(1, Registry.GetValue(@"HKEY_LOCAL_MACHINE\1008047503", "checkBox5", null));

@@ -293,10 +293,14 @@ public class UtilityRunnerTests : IDisposable
 	}
 
 	[Fact]
-	public void EditingAUtilityWithoutComponentsShowsTheError()
+	public void EditingAUtilityWithoutALoadedComponentShowsTheError()
 	{
-		Favor(null, Write("Bare", "<utility name='Bare' version='1.0' />"));
+		Favor(null, Write("Archive", "<utility name='Archive' version='1.0'><description>Old</description><component>Archive</component></utility>"), Write("Bare", "<utility name='Bare' version='1.0'><description>Bare</description></utility>"));
 		Open();
+		Assert.Equal("Old", Get<Label>("lblDescription").Text);
+		Assert.Equal("1894381507", UI.Answer(Get<ToolStripButton>("tbEditArgSchema").PerformClick, DialogResult.OK));
+		Get<ComboBox>("cbRecent").SelectedIndex = 1;
+		Assert.Equal("Bare", Get<Label>("lblDescription").Text);
 		Assert.Equal("1894381507", UI.Answer(Get<ToolStripButton>("tbEditArgSchema").PerformClick, DialogResult.OK));
 	}
 

@@ -52,7 +52,7 @@ internal static class ComponentCache
 
 	/// <summary>
 	/// The properties control of a loaded component, made once for its use as input and once for its
-	/// use as a component.
+	/// use as a component; null for a component that is not loaded.
 	/// </summary>
 	public static IComponentPropertiesControl bq(string component, bool input = false)
 	{
@@ -60,7 +60,8 @@ internal static class ComponentCache
 		IComponentPropertiesControl control;
 		if (!cache.TryGetValue(component, out control))
 		{
-			control = ComponentInfo.Find(component).CreatePropertiesControl();
+			ComponentInfo info = ComponentInfo.Find(component);
+			control = info == null ? null : info.CreatePropertiesControl();
 			cache.Add(component, control);
 		}
 		return control;

@@ -409,11 +409,15 @@ internal sealed partial class MainForm : System.Windows.Forms.Form
         SaveSettings(@"HKEY_LOCAL_MACHINE\");
     }
 
-    /// <summary>Starts the program again with administrator rights and closes this copy.</summary>
+    /// <summary>Closes this copy and, once it did close, starts the program again with administrator rights and its own arguments.</summary>
     private void ElevateButton_Click(object sender, EventArgs e)
     {
-        Process.Start(new ProcessStartInfo(Application.ExecutablePath) { Verb = "runas", UseShellExecute = true });
         Close();
+        if (IsDisposed)
+        {
+            string arguments = string.Join(" ", Environment.GetCommandLineArgs().Skip(1).Select(argument => "\"" + argument + "\""));
+            Process.Start(new ProcessStartInfo(Application.ExecutablePath, arguments) { Verb = "runas", UseShellExecute = true });
+        }
     }
 
     private void PurchaseButton_Click(object sender, EventArgs e)
