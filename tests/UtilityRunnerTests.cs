@@ -130,6 +130,11 @@ public class UtilityRunnerTests : IDisposable
 		Open();
 		log = Get<LogScheduleControl>("lscMain");
 		Assert.Equal(new object[] { "/tmp/logs", LogMode.Append, 64 }, new object[] { log.LogFolder, log.LogMode, log.LogSize });
+		// A reload of the settings shows the values read, and is not counted as an edit.
+		Data.Options.LogFolder = "/tmp/other";
+		UI.Call(form, "Loader_Loaded", Data.Area.Settings);
+		Assert.Equal("/tmp/other", log.LogFolder);
+		Assert.False(Get<Button>("btnSave").Enabled);
 	}
 
 	[Fact]

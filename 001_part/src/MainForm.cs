@@ -1591,8 +1591,11 @@ internal sealed class MainForm : Form
 
 	private void RefreshOptions()
 	{
-		// Values are assigned before the handlers are attached, so change events raised while
-		// populating are not counted as user edits.
+		// Values are assigned while the handlers are detached, so change events raised while
+		// populating are not counted as user edits, and a reload attaches each handler only once.
+		lscMain.SettingsChanged -= lscMain_SettingsChanged;
+		flcSchema.ItemsChanged -= flcSchema_ItemsChanged;
+		flcLibrary.ItemsChanged -= flcLibrary_ItemsChanged;
 		lscMain.LogFolder = Data.Options.LogFolder;
 		lscMain.LogMode = Data.Options.LogMode;
 		lscMain.LogSize = Data.Options.LogSize;
