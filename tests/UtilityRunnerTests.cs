@@ -105,7 +105,7 @@ public class UtilityRunnerTests : IDisposable
 		form.Close();
 		Open();
 		Assert.Equal(new Rectangle(30, 40, 700, 560), form.Bounds);
-		Assert.Equal("1894382447", AppSettings.bg().iv());
+		Assert.Equal("1894382447", AppSettings.GetInstance().GetStartTab());
 	}
 
 	[Fact]
@@ -219,8 +219,8 @@ public class UtilityRunnerTests : IDisposable
 			foreach (string file in new[] { Sample, Write("Outside", "<utility name='Outside' version='1.0' />"), newer })
 			{
 				UI.Set(typeof(AppSettings), "instance", null);
-				AppSettings.bg().bg(file);
-				AppSettings.bg().Save(runner::ComponentCache.LayoutFolder);
+				AppSettings.GetInstance().SetFile(file);
+				AppSettings.GetInstance().Save(runner::ComponentCache.LayoutFolder);
 				Open();
 				offered.Add(Get<ComboBox>("cbRecent").Text);
 			}

@@ -29,7 +29,7 @@ internal sealed class AppSettings
 
 	private string file;
 
-	public static AppSettings bg()
+	public static AppSettings GetInstance()
 	{
 		if (instance == null)
 		{
@@ -51,79 +51,79 @@ internal sealed class AppSettings
 		return instance;
 	}
 
-	public int bi()
+	public int GetWidth()
 	{
 		return width;
 	}
 
-	public int bj()
+	public int GetHeight()
 	{
 		return height;
 	}
 
-	public bool ip()
+	public bool HasLocation()
 	{
 		return hasLocation;
 	}
 
-	public int iq()
+	public int GetX()
 	{
 		return x;
 	}
 
-	public int bh()
+	public int GetY()
 	{
 		return y;
 	}
 
-	public FormWindowState ir()
+	public FormWindowState GetWindowState()
 	{
 		return state;
 	}
 
-	public string iv()
+	public string GetStartTab()
 	{
 		return startTab;
 	}
 
-	public string it()
+	public string GetFile()
 	{
 		return file;
 	}
 
-	public void bi(int value)
+	public void SetWidth(int value)
 	{
 		width = value;
 	}
 
-	public void bj(int value)
+	public void SetHeight(int value)
 	{
 		height = value;
 	}
 
-	public void bg(int value)
+	public void SetX(int value)
 	{
 		x = value;
 		hasLocation = true;
 	}
 
-	public void bh(int value)
+	public void SetY(int value)
 	{
 		y = value;
 		hasLocation = true;
 	}
 
-	public void bg(FormWindowState value)
+	public void SetWindowState(FormWindowState value)
 	{
 		state = value;
 	}
 
-	public void bg(string value)
+	public void SetFile(string value)
 	{
 		file = value;
 	}
 
-	public void bh(string value)
+	public void SetStartTab(string value)
 	{
 		startTab = value;
 	}

@@ -38,7 +38,7 @@ internal static class ComponentCache
 	/// The icon of a utility file: the PNG file of the same name beside it, or null when there is
 	/// none.
 	/// </summary>
-	public static Image jb(string file)
+	public static Image GetIcon(string file)
 	{
 		Image image;
 		if (!ComponentCache.imageCache.TryGetValue(file, out image))
@@ -54,7 +54,7 @@ internal static class ComponentCache
 	/// The properties control of a loaded component, made once for its use as input and once for its
 	/// use as a component; null for a component that is not loaded.
 	/// </summary>
-	public static IComponentPropertiesControl bq(string component, bool input = false)
+	public static IComponentPropertiesControl GetPropertiesControl(string component, bool input = false)
 	{
 		Dictionary<string, IComponentPropertiesControl> cache = input ? ComponentCache.editorControlCache : ComponentCache.propertiesControlCache;
 		IComponentPropertiesControl control;

@@ -241,7 +241,7 @@ internal sealed class MainForm : Form
 		// Both combos start on their single designer placeholder item.
 		cbRecent.SelectedIndex = (cbFavorites.SelectedIndex = 0);
 		lblDescription.Font = new Font(lblDescription.Font, FontStyle.Bold);
-		string text = AppSettings.bg().iv();
+		string text = AppSettings.GetInstance().GetStartTab();
 		if (!string.IsNullOrEmpty(text))
 		{
 			foreach (TabPage tabPage in vtcMain.TabPages)
@@ -739,13 +739,13 @@ internal sealed class MainForm : Form
 	protected override void OnLoad(EventArgs e)
 	{
 		base.OnLoad(e);
-		AppSettings settings = AppSettings.bg();
-		Size = new Size(settings.bi(), settings.bj());
-		if (settings.ip())
+		AppSettings settings = AppSettings.GetInstance();
+		Size = new Size(settings.GetWidth(), settings.GetHeight());
+		if (settings.HasLocation())
 		{
-			Location = new Point(settings.iq(), settings.bh());
+			Location = new Point(settings.GetX(), settings.GetY());
 		}
-		WindowState = settings.ir();
+		WindowState = settings.GetWindowState();
 		Loader.Loaded += Loader_Loaded;
 		Loader.Start(true, vtcMain.SelectedTab == tpEdit);
 		SetDescription();
@@ -765,21 +765,21 @@ internal sealed class MainForm : Form
 			List<string> list = new List<string>();
 			if ((modified & Data.Area.Settings) != 0)
 			{
-				list.Add(UiMessages.cp().ToLower());
+				list.Add(UiMessages.GetSettingsName().ToLower());
 			}
 			if ((modified & Data.Area.SchemaFolders) != 0)
 			{
-				list.Add(UiMessages.cu().ToLower());
+				list.Add(UiMessages.GetUtilitiesName().ToLower());
 			}
 			if ((modified & Data.Area.Libraries) != 0)
 			{
-				list.Add(UiMessages.cm().ToLower());
+				list.Add(UiMessages.GetLibrariesName().ToLower());
 			}
 			if ((modified & Data.Area.Favorites) != 0)
 			{
-				list.Add(UiMessages.cl().ToLower());
+				list.Add(UiMessages.GetFavoritesName().ToLower());
 			}
-			DialogResult dialogResult = MessageBox.Show(string.Format(UiMessages.ce(), string.Join(EncodedStringLookup.gz(1894381415), list.ToArray())), Globals.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+			DialogResult dialogResult = MessageBox.Show(string.Format(UiMessages.GetSaveChangesQuestion(), string.Join(EncodedStringLookup.gz(1894381415), list.ToArray())), Globals.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 			if (dialogResult == DialogResult.Cancel || (dialogResult == DialogResult.Yes && !SaveChanges()))
 			{
 				e.Cancel = true;
@@ -789,7 +789,7 @@ internal sealed class MainForm : Form
 		// before the form closes.
 		if (!e.Cancel && Executor.IsRunning)
 		{
-			if (DialogResult.OK == MessageBox.Show(UiMessages.cr(), Globals.ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation))
+			if (DialogResult.OK == MessageBox.Show(UiMessages.GetStopRunningQuestion(), Globals.ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation))
 			{
 				Executor.Stop();
 				Loader.Stop();
@@ -870,7 +870,7 @@ internal sealed class MainForm : Form
 				text = text + EncodedStringLookup.gz(1894381318) + (short)c;
 			}
 		}
-		txtAbout.Rtf = RtfTemplateProvider.io().Replace(EncodedStringLookup.gz(1894381329), text);
+		txtAbout.Rtf = RtfTemplateProvider.GetAboutTemplate().Replace(EncodedStringLookup.gz(1894381329), text);
 	}
 
 	private void Executor_Completed(System.Exception ex)
@@ -961,22 +961,22 @@ internal sealed class MainForm : Form
 		if (WindowState == FormWindowState.Normal)
 		{
 			Size size = Size;
-			AppSettings.bg().bi(size.Width);
-			AppSettings.bg().bj(size.Height);
-			AppSettings.bg().bg(Location.X);
-			AppSettings.bg().bh(Location.Y);
+			AppSettings.GetInstance().SetWidth(size.Width);
+			AppSettings.GetInstance().SetHeight(size.Height);
+			AppSettings.GetInstance().SetX(Location.X);
+			AppSettings.GetInstance().SetY(Location.Y);
 		}
 		else
 		{
 			Size size2 = RestoreBounds.Size;
-			AppSettings.bg().bi(size2.Width);
+			AppSettings.GetInstance().SetWidth(size2.Width);
 			size2 = RestoreBounds.Size;
-			AppSettings.bg().bj(size2.Height);
-			AppSettings.bg().bg(RestoreBounds.Location.X);
-			AppSettings.bg().bh(RestoreBounds.Location.Y);
+			AppSettings.GetInstance().SetHeight(size2.Height);
+			AppSettings.GetInstance().SetX(RestoreBounds.Location.X);
+			AppSettings.GetInstance().SetY(RestoreBounds.Location.Y);
 		}
-		AppSettings.bg().bg(WindowState);
-		AppSettings.bg().Save(ComponentCache.LayoutFolder);
+		AppSettings.GetInstance().SetWindowState(WindowState);
+		AppSettings.GetInstance().Save(ComponentCache.LayoutFolder);
 	}
 
 	private void SetModified(Data.Area component)
@@ -1090,7 +1090,7 @@ internal sealed class MainForm : Form
 		// Stop is disabled after the first click so the stop request is not repeated. The flag is
 		// cleared again in Executor_Completed.
 		btnStop.Enabled = false;
-		pcMain.Status.Set(UiMessages.ct());
+		pcMain.Status.Set(UiMessages.GetStoppingText());
 		stopping = true;
 		Executor.Stop();
 	}
@@ -1132,7 +1132,7 @@ internal sealed class MainForm : Form
 		// below do not each trigger RefreshSchema. RefreshSchema runs once explicitly before the
 		// handler is reattached.
 		cbRecent.SelectedIndexChanged -= cbRecent_SelectedIndexChanged;
-		string text = AppSettings.bg().it();
+		string text = AppSettings.GetInstance().GetFile();
 		cbRecent.Items.Clear();
 		foreach (Schema favorite in Data.Favorites)
 		{
@@ -1163,7 +1163,7 @@ internal sealed class MainForm : Form
 			if (cbRecent.Items.Count == 0)
 			{
 				cbRecent.Enabled = false;
-				cbRecent.Items.Add(UiMessages.cs());
+				cbRecent.Items.Add(UiMessages.GetNoUtilitiesText());
 			}
 			cbRecent.SelectedIndex = 0;
 		}
@@ -1178,7 +1178,7 @@ internal sealed class MainForm : Form
 		Schema schema = cbRecent.SelectedItem as Schema;
 		if (schema != null)
 		{
-			pbArgSchemaIcon.Image = ComponentCache.jb(schema.File);
+			pbArgSchemaIcon.Image = ComponentCache.GetIcon(schema.File);
 			pbArgSchemaIcon.Visible = pbArgSchemaIcon.Image != null;
 			lblDescription.Text = schema.Description;
 			Utility utility = Data.BasicUtilities.Find((Utility u) => string.Equals(u.Schema, schema.File, StringComparison.Ordinal));
@@ -1234,7 +1234,7 @@ internal sealed class MainForm : Form
 				if (control.Invalid)
 				{
 					valid = false;
-					lblErrors.Text = UiMessages.cn();
+					lblErrors.Text = UiMessages.GetInvalidPropertiesText();
 					lblErrors.ForeColor = Color.Red;
 				}
 				else
@@ -1268,7 +1268,7 @@ internal sealed class MainForm : Form
 		}
 		else
 		{
-			AppSettings.bg().bg((string)null);
+			AppSettings.GetInstance().SetFile(null);
 			lblErrors.Text = (lblDescription.Text = null);
 			tlpArgumentSchemaView.Visible = (lblSeparator.Visible = (pnlArgumentSchemaView.Visible = false));
 			cbRecent.Enabled = false;
@@ -1302,7 +1302,7 @@ internal sealed class MainForm : Form
 		Schema schema = cbRecent.SelectedItem as Schema;
 		if (schema != null)
 		{
-			AppSettings.bg().bg(schema.File);
+			AppSettings.GetInstance().SetFile(schema.File);
 		}
 		RefreshSchema();
 	}
@@ -1381,7 +1381,7 @@ internal sealed class MainForm : Form
 			}
 			if (schemaManagerForm.SelectedFile != null)
 			{
-				AppSettings.bg().bg(schemaManagerForm.SelectedFile);
+				AppSettings.GetInstance().SetFile(schemaManagerForm.SelectedFile);
 			}
 			RefreshArguments();
 		}
@@ -1395,11 +1395,11 @@ internal sealed class MainForm : Form
 		// dictionary is empty and editing shows an error message.
 		if (schema.Input != null)
 		{
-			control = ComponentCache.bq(schema.Input, true);
+			control = ComponentCache.GetPropertiesControl(schema.Input, true);
 		}
 		else if (schema.Components.Length > 0)
 		{
-			control = ComponentCache.bq(schema.Components[0]);
+			control = ComponentCache.GetPropertiesControl(schema.Components[0]);
 		}
 		OrderedDictionary dictionary = new OrderedDictionary();
 		if (control != null)
@@ -1434,7 +1434,7 @@ internal sealed class MainForm : Form
 			control.InputDescription = ((!string.IsNullOrEmpty(arguments.InputDescription)) ? (arguments.InputDescription + ':') : null);
 			break;
 		}
-		optionsForm.bx(properties);
+		optionsForm.AddPropertyPages(properties);
 		if (DialogResult.OK == optionsForm.ShowDialog(this))
 		{
 			Utility utility = Data.BasicUtilities.Find((Utility basicUtility) => string.Equals(basicUtility.Schema, arguments.File, StringComparison.Ordinal));
@@ -1480,7 +1480,7 @@ internal sealed class MainForm : Form
 
 	private void tbDelete_Click(object sender, EventArgs e)
 	{
-		if (DialogResult.OK == MessageBox.Show(UiMessages.ch(), Globals.ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation))
+		if (DialogResult.OK == MessageBox.Show(UiMessages.GetDeleteQuestion(), Globals.ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation))
 		{
 			SetModified(Data.Area.Libraries);
 		}
@@ -1643,7 +1643,7 @@ internal sealed class MainForm : Form
 		{
 			// Only the start and edit tabs are remembered as the startup tab. The constructor
 			// reads this value back by page name.
-			AppSettings.bg().bh(vtcMain.SelectedTab.Name);
+			AppSettings.GetInstance().SetStartTab(vtcMain.SelectedTab.Name);
 			if (vtcMain.SelectedTab == tpStart)
 			{
 				RefreshValidation();

@@ -23,7 +23,7 @@ internal sealed partial class TabbedEditorForm : Form
 
 	public TabbedEditorForm()
 	{
-		this.bx();
+		this.InitializeComponent();
 	}
 
 	protected override void Dispose(bool disposing)
@@ -38,8 +38,8 @@ internal sealed partial class TabbedEditorForm : Form
 	protected override void OnLoad(EventArgs e)
 	{
 		base.OnLoad(e);
-		this.bx(false);
-		this.bz();
+		this.SetChanged(false);
+		this.SelectFirstPage();
 	}
 
 	protected override void OnClosed(EventArgs e)
@@ -57,7 +57,7 @@ internal sealed partial class TabbedEditorForm : Form
 				IComponentPropertiesControl componentPropertiesControl = (IComponentPropertiesControl)tabPage.Controls[0];
 				// Unsubscribing before detaching stops a reused panel from calling back into this
 				// closed form.
-				componentPropertiesControl.PropertiesChanged -= new EventHandler(this.bx);
+				componentPropertiesControl.PropertiesChanged -= new EventHandler(this.Properties_Changed);
 				tabPage.Controls.Clear();
 			}
 			this.tabControl.TabPages.RemoveAt(num);
@@ -70,13 +70,13 @@ internal sealed partial class TabbedEditorForm : Form
 	/// Shows one tab for each properties control of the dictionary, editing the collection paired
 	/// with it.
 	/// </summary>
-	public void bx(OrderedDictionary properties)
+	public void AddPropertyPages(OrderedDictionary properties)
 	{
 		foreach (DictionaryEntry entry in properties)
 		{
 			IComponentPropertiesControl componentPropertiesControl = (IComponentPropertiesControl)entry.Key;
 			componentPropertiesControl.Properties = new DataCollection[] { (DataCollection)entry.Value };
-			componentPropertiesControl.PropertiesChanged += new EventHandler(this.bx);
+			componentPropertiesControl.PropertiesChanged += new EventHandler(this.Properties_Changed);
 			TabPage tabPage = new TabPage(((Control)componentPropertiesControl).Text);
 			tabPage.Controls.Add((Control)componentPropertiesControl);
 			this.tabControl.TabPages.Add(tabPage);
@@ -86,23 +86,23 @@ internal sealed partial class TabbedEditorForm : Form
 	/// <summary>
 	/// Marks whether the properties were changed; OK is enabled only once they were.
 	/// </summary>
-	private void bx(bool changed)
+	private void SetChanged(bool changed)
 	{
 		this.changed = changed;
 		this.okButton.Enabled = changed;
 	}
 
-	private void bx(object sender, EventArgs e)
+	private void Properties_Changed(object sender, EventArgs e)
 	{
-		this.bx(true);
+		this.SetChanged(true);
 	}
 
-	private void bz()
+	private void SelectFirstPage()
 	{
 		this.tabControl.SelectedIndex = 0;
 	}
 
-	private void bx()
+	private void InitializeComponent()
 	{
 		this.okButton = new Button();
 		this.cancelButton = new Button();

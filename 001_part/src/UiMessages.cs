@@ -17,53 +17,53 @@ internal static class UiMessages
 		}
 	}
 
-	internal static string cp()
+	internal static string GetSettingsName()
 	{
-		return ResourceManager.GetString("cp");
+		return ResourceManager.GetString("SettingsName");
 	}
 
-	internal static string cu()
+	internal static string GetUtilitiesName()
 	{
-		return ResourceManager.GetString("cu");
+		return ResourceManager.GetString("UtilitiesName");
 	}
 
-	internal static string cm()
+	internal static string GetLibrariesName()
 	{
-		return ResourceManager.GetString("cm");
+		return ResourceManager.GetString("LibrariesName");
 	}
 
-	internal static string cl()
+	internal static string GetFavoritesName()
 	{
-		return ResourceManager.GetString("cl");
+		return ResourceManager.GetString("FavoritesName");
 	}
 
-	internal static string ce()
+	internal static string GetSaveChangesQuestion()
 	{
-		return ResourceManager.GetString("ce");
+		return ResourceManager.GetString("SaveChangesQuestion");
 	}
 
-	internal static string cr()
+	internal static string GetStopRunningQuestion()
 	{
-		return ResourceManager.GetString("cr");
+		return ResourceManager.GetString("StopRunningQuestion");
 	}
 
-	internal static string cs()
+	internal static string GetNoUtilitiesText()
 	{
-		return ResourceManager.GetString("cs");
+		return ResourceManager.GetString("NoUtilitiesText");
 	}
 
-	internal static string cn()
+	internal static string GetInvalidPropertiesText()
 	{
-		return ResourceManager.GetString("cn");
+		return ResourceManager.GetString("InvalidPropertiesText");
 	}
 
-	internal static string ct()
+	internal static string GetStoppingText()
 	{
-		return ResourceManager.GetString("ct");
+		return ResourceManager.GetString("StoppingText");
 	}
 
-	internal static string ch()
+	internal static string GetDeleteQuestion()
 	{
-		return ResourceManager.GetString("ch");
+		return ResourceManager.GetString("DeleteQuestion");
 	}
 }
