@@ -315,8 +315,8 @@ public class UtilityRunnerTests : IDisposable
 		Favor("Outlook", Sample);
 		Open();
 		UI.Call(form, "OnKeyUp", new KeyEventArgs(Keys.F5));
-		Assert.Same(Get<TabPage>("tpLoading"), Get<VsTabControl>("vtcMain").SelectedTab);
-		Assert.Equal("Folder report", Get<Label>("lblTitlePropertiesView").Text);
+		Assert.Same(Get<TabPage>("tpProgress"), Get<VsTabControl>("vtcMain").SelectedTab);
+		Assert.Equal("Folder report", Get<Label>("lblProgressTitle").Text);
 		UI.Pump(() => Get<Button>("btnBack").Visible);
 		Assert.Equal(new[] { "Folder = Inbox", "Days = 30", "Profile = Outlook" }, Lines());
 		UI.Call(form, "OnKeyUp", new KeyEventArgs(Keys.Back));

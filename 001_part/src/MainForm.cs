@@ -45,9 +45,9 @@ internal sealed class MainForm : Form
 
 	private TabPage tpOptions;
 
-	private TabPage tpResult;
+	private TabPage tpAbout;
 
-	private TabPage tpLoading;
+	private TabPage tpProgress;
 
 	private ProgressControl pcMain;
 
@@ -107,9 +107,9 @@ internal sealed class MainForm : Form
 
 	private ComboBox cbRecent;
 
-	private TabbableToolStrip tsLoading;
+	private TabbableToolStrip tsBrowse;
 
-	private ToolStripButton tbAbout;
+	private ToolStripButton tbBrowse;
 
 	private TableLayoutPanel tlpArgumentSchemaView;
 
@@ -123,7 +123,7 @@ internal sealed class MainForm : Form
 
 	private Panel pnlArgumentSchemaView;
 
-	private Label lblTitlePropertiesView;
+	private Label lblProgressTitle;
 
 	private RichTextBox txtAbout;
 
@@ -155,11 +155,11 @@ internal sealed class MainForm : Form
 
 	private IContainer components = null;
 
-	private static TabbedEditorForm optionsForm;
+	private static TabbedEditorForm propertiesForm;
 
-	private static TabPage tabstop;
+	private static TabPage tabBeforeRun;
 
-	private static ItemListForm aboutForm;
+	private static ItemListForm itemListForm;
 
 	private static SelectSchemaForm schemaManagerForm;
 
@@ -181,7 +181,7 @@ internal sealed class MainForm : Form
 		btnSave.Image = Images.ImageSave16;
 		btnStart.Image = Images.ImageStart16;
 		btnStop.Image = Images.ImageStop16;
-		tbAbout.Image = Images.ImageBrowse24;
+		tbBrowse.Image = Images.ImageBrowse24;
 		tbEditArgSchema.Image = Images.ImageEdit16;
 		// Each page's image index follows its position in TabPages at this point.
 		for (int i = 0; i < vtcMain.TabCount; i++)
@@ -300,8 +300,8 @@ internal sealed class MainForm : Form
 		tpStart = new TabPage();
 		tlpMain = new TableLayoutPanel();
 		pnlArgumentSchema = new Panel();
-		tsLoading = new TabbableToolStrip();
-		tbAbout = new ToolStripButton();
+		tsBrowse = new TabbableToolStrip();
+		tbBrowse = new ToolStripButton();
 		tableLayoutPanel1 = new TableLayoutPanel();
 		pbArgSchemaIcon = new PictureBox();
 		lblDescription = new Label();
@@ -320,11 +320,11 @@ internal sealed class MainForm : Form
 		flcSchema = new FolderListControl();
 		flcLibrary = new FolderListControl();
 		lscMain = new LogScheduleControl();
-		tpResult = new TabPage();
+		tpAbout = new TabPage();
 		txtAbout = new RichTextBox();
-		tpLoading = new TabPage();
+		tpProgress = new TabPage();
 		pcMain = new ProgressControl();
-		lblTitlePropertiesView = new Label();
+		lblProgressTitle = new Label();
 		imgMain = new ImageList(components);
 		btnPurchase = new Button();
 		tbNew = new ToolStripButton();
@@ -350,7 +350,7 @@ internal sealed class MainForm : Form
 		tpStart.SuspendLayout();
 		tlpMain.SuspendLayout();
 		pnlArgumentSchema.SuspendLayout();
-		tsLoading.SuspendLayout();
+		tsBrowse.SuspendLayout();
 		tableLayoutPanel1.SuspendLayout();
 		((ISupportInitialize)pbArgSchemaIcon).BeginInit();
 		tlpArgumentSchemaView.SuspendLayout();
@@ -359,8 +359,8 @@ internal sealed class MainForm : Form
 		pnlLayout.SuspendLayout();
 		tpOptions.SuspendLayout();
 		tlpOptions.SuspendLayout();
-		tpResult.SuspendLayout();
-		tpLoading.SuspendLayout();
+		tpAbout.SuspendLayout();
+		tpProgress.SuspendLayout();
 		flowLayoutPanel1.SuspendLayout();
 		SuspendLayout();
 		resources.ApplyResources(lblTitle, EncodedStringLookup.gz(1894383341));
@@ -504,8 +504,8 @@ internal sealed class MainForm : Form
 		vtcMain.Controls.Add(tpStart);
 		vtcMain.Controls.Add(tpEdit);
 		vtcMain.Controls.Add(tpOptions);
-		vtcMain.Controls.Add(tpResult);
-		vtcMain.Controls.Add(tpLoading);
+		vtcMain.Controls.Add(tpAbout);
+		vtcMain.Controls.Add(tpProgress);
 		vtcMain.HotTrack = true;
 		vtcMain.ImageList = imgMain;
 		vtcMain.Name = EncodedStringLookup.gz(1894382790);
@@ -524,22 +524,22 @@ internal sealed class MainForm : Form
 		tlpMain.Controls.Add(pnlArgumentSchemaView, 0, 4);
 		tlpMain.Name = EncodedStringLookup.gz(1894382463);
 		resources.ApplyResources(pnlArgumentSchema, EncodedStringLookup.gz(1894382350));
-		pnlArgumentSchema.Controls.Add(tsLoading);
+		pnlArgumentSchema.Controls.Add(tsBrowse);
 		pnlArgumentSchema.Controls.Add(cbRecent);
 		pnlArgumentSchema.Name = EncodedStringLookup.gz(1894382350);
-		resources.ApplyResources(tsLoading, EncodedStringLookup.gz(1894382359));
-		tsLoading.CanOverflow = false;
-		tsLoading.GripStyle = ToolStripGripStyle.Hidden;
-		tsLoading.ImageScalingSize = new Size(24, 24);
-		tsLoading.Items.AddRange(new ToolStripItem[1] { tbAbout });
-		tsLoading.LayoutStyle = ToolStripLayoutStyle.Flow;
-		tsLoading.Name = EncodedStringLookup.gz(1894382359);
-		tbAbout.Alignment = ToolStripItemAlignment.Right;
-		tbAbout.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		resources.ApplyResources(tbAbout, EncodedStringLookup.gz(1894382384));
-		tbAbout.Margin = new Padding(0);
-		tbAbout.Name = EncodedStringLookup.gz(1894382384);
-		tbAbout.Click += tbBrowse_Click;
+		resources.ApplyResources(tsBrowse, EncodedStringLookup.gz(1894382359));
+		tsBrowse.CanOverflow = false;
+		tsBrowse.GripStyle = ToolStripGripStyle.Hidden;
+		tsBrowse.ImageScalingSize = new Size(24, 24);
+		tsBrowse.Items.AddRange(new ToolStripItem[1] { tbBrowse });
+		tsBrowse.LayoutStyle = ToolStripLayoutStyle.Flow;
+		tsBrowse.Name = EncodedStringLookup.gz(1894382359);
+		tbBrowse.Alignment = ToolStripItemAlignment.Right;
+		tbBrowse.DisplayStyle = ToolStripItemDisplayStyle.Image;
+		resources.ApplyResources(tbBrowse, EncodedStringLookup.gz(1894382384));
+		tbBrowse.Margin = new Padding(0);
+		tbBrowse.Name = EncodedStringLookup.gz(1894382384);
+		tbBrowse.Click += tbBrowse_Click;
 		resources.ApplyResources(tableLayoutPanel1, EncodedStringLookup.gz(1894382545));
 		tableLayoutPanel1.Controls.Add(pbArgSchemaIcon, 0, 0);
 		tableLayoutPanel1.Controls.Add(lblDescription, 1, 0);
@@ -612,10 +612,10 @@ internal sealed class MainForm : Form
 		lscMain.LogFolder = string.Empty;
 		lscMain.MinimumSize = new Size(300, 160);
 		lscMain.Name = EncodedStringLookup.gz(1894380805);
-		tpResult.Controls.Add(txtAbout);
-		resources.ApplyResources(tpResult, EncodedStringLookup.gz(1894380845));
-		tpResult.Name = EncodedStringLookup.gz(1894380845);
-		tpResult.UseVisualStyleBackColor = true;
+		tpAbout.Controls.Add(txtAbout);
+		resources.ApplyResources(tpAbout, EncodedStringLookup.gz(1894380845));
+		tpAbout.Name = EncodedStringLookup.gz(1894380845);
+		tpAbout.UseVisualStyleBackColor = true;
 		txtAbout.BackColor = SystemColors.Window;
 		txtAbout.BorderStyle = BorderStyle.None;
 		txtAbout.Cursor = Cursors.Arrow;
@@ -624,18 +624,18 @@ internal sealed class MainForm : Form
 		txtAbout.ReadOnly = true;
 		txtAbout.TabStop = false;
 		txtAbout.LinkClicked += txtAbout_LinkClicked;
-		txtAbout.MouseDown += textBox1_MouseDown;
-		tpLoading.Controls.Add(pcMain);
-		tpLoading.Controls.Add(lblTitlePropertiesView);
-		resources.ApplyResources(tpLoading, EncodedStringLookup.gz(1894380993));
-		tpLoading.Name = EncodedStringLookup.gz(1894380993);
-		tpLoading.UseVisualStyleBackColor = true;
+		txtAbout.MouseDown += txtAbout_MouseDown;
+		tpProgress.Controls.Add(pcMain);
+		tpProgress.Controls.Add(lblProgressTitle);
+		resources.ApplyResources(tpProgress, EncodedStringLookup.gz(1894380993));
+		tpProgress.Name = EncodedStringLookup.gz(1894380993);
+		tpProgress.UseVisualStyleBackColor = true;
 		resources.ApplyResources(pcMain, EncodedStringLookup.gz(1894381010));
 		pcMain.Name = EncodedStringLookup.gz(1894381010);
-		lblTitlePropertiesView.AutoEllipsis = true;
-		resources.ApplyResources(lblTitlePropertiesView, EncodedStringLookup.gz(1894381048));
-		lblTitlePropertiesView.Name = EncodedStringLookup.gz(1894381048);
-		lblTitlePropertiesView.UseMnemonic = false;
+		lblProgressTitle.AutoEllipsis = true;
+		resources.ApplyResources(lblProgressTitle, EncodedStringLookup.gz(1894381048));
+		lblProgressTitle.Name = EncodedStringLookup.gz(1894381048);
+		lblProgressTitle.UseMnemonic = false;
 		imgMain.ColorDepth = ColorDepth.Depth32Bit;
 		resources.ApplyResources(imgMain, EncodedStringLookup.gz(1894380931));
 		imgMain.TransparentColor = Color.Transparent;
@@ -715,8 +715,8 @@ internal sealed class MainForm : Form
 		tlpMain.ResumeLayout(false);
 		tlpMain.PerformLayout();
 		pnlArgumentSchema.ResumeLayout(false);
-		tsLoading.ResumeLayout(false);
-		tsLoading.PerformLayout();
+		tsBrowse.ResumeLayout(false);
+		tsBrowse.PerformLayout();
 		tableLayoutPanel1.ResumeLayout(false);
 		tableLayoutPanel1.PerformLayout();
 		((ISupportInitialize)pbArgSchemaIcon).EndInit();
@@ -729,8 +729,8 @@ internal sealed class MainForm : Form
 		pnlLayout.ResumeLayout(false);
 		tpOptions.ResumeLayout(false);
 		tlpOptions.ResumeLayout(false);
-		tpResult.ResumeLayout(false);
-		tpLoading.ResumeLayout(false);
+		tpAbout.ResumeLayout(false);
+		tpProgress.ResumeLayout(false);
 		flowLayoutPanel1.ResumeLayout(false);
 		ResumeLayout(false);
 		PerformLayout();
@@ -826,7 +826,7 @@ internal sealed class MainForm : Form
 		case Keys.BrowserBack:
 			// Back navigates only on the progress page, and only once Back is visible after a run
 			// has stopped.
-			if (e.Modifiers == Keys.None && vtcMain.SelectedTab == tpLoading && btnBack.Visible)
+			if (e.Modifiers == Keys.None && vtcMain.SelectedTab == tpProgress && btnBack.Visible)
 			{
 				btnBack.PerformClick();
 			}
@@ -841,7 +841,7 @@ internal sealed class MainForm : Form
 		case Keys.Insert:
 			if (e.Modifiers == Keys.None && vtcMain.SelectedTab == tpStart)
 			{
-				tbAbout.PerformClick();
+				tbBrowse.PerformClick();
 				return;
 			}
 			break;
@@ -1004,7 +1004,7 @@ internal sealed class MainForm : Form
 		{
 			btnBack.Visible = (btnStop.Visible = (btnStart.Visible = (btnSave.Visible = false)));
 			vtcMain.TabPages.Remove(tpOptions);
-			vtcMain.TabPages.Remove(tpLoading);
+			vtcMain.TabPages.Remove(tpProgress);
 		}
 		else if (view == ViewMode.Progress || view == ViewMode.Stopped)
 		{
@@ -1017,11 +1017,11 @@ internal sealed class MainForm : Form
 			{
 				btnStop.Enabled = true;
 			}
-			if (!vtcMain.TabPages.Contains(tpLoading))
+			if (!vtcMain.TabPages.Contains(tpProgress))
 			{
 				// During a run the progress page is placed first, and the start, edit and options
 				// pages are removed so nothing can be changed mid-run.
-				vtcMain.TabPages.Insert(0, tpLoading);
+				vtcMain.TabPages.Insert(0, tpProgress);
 			}
 			vtcMain.TabPages.Remove(tpStart);
 			vtcMain.TabPages.Remove(tpEdit);
@@ -1039,7 +1039,7 @@ internal sealed class MainForm : Form
 			{
 				vtcMain.TabPages.Insert(1, tpOptions);
 			}
-			vtcMain.TabPages.Remove(tpLoading);
+			vtcMain.TabPages.Remove(tpProgress);
 		}
 		vtcMain.ResumeLayout();
 		int num = vtcMain.TabPages.IndexOf(selectedTab);
@@ -1053,12 +1053,12 @@ internal sealed class MainForm : Form
 		NativeMethods.SetTaskbarProgress(this, false);
 		SwitchToView(ViewMode.Normal);
 		// Returns to the tab that was active when Start was clicked.
-		vtcMain.SelectedTab = tabstop;
+		vtcMain.SelectedTab = tabBeforeRun;
 	}
 
 	private void btnStart_Click(object sender, EventArgs e)
 	{
-		tabstop = vtcMain.SelectedTab;
+		tabBeforeRun = vtcMain.SelectedTab;
 		bool reuseLast = false;
 		if (vtcMain.SelectedTab == tpStart)
 		{
@@ -1069,7 +1069,7 @@ internal sealed class MainForm : Form
 			{
 				reuseLast = true;
 			}
-			lblTitlePropertiesView.Text = cbRecent.Text;
+			lblProgressTitle.Text = cbRecent.Text;
 			pcMain.Initialize(false);
 			SwitchToView(ViewMode.Progress);
 			// RefreshSchema always adds a Utility entry for the selected schema, and Start is
@@ -1420,11 +1420,11 @@ internal sealed class MainForm : Form
 		}
 		Schema arguments = (Schema)cbRecent.SelectedItem;
 		// The dialog is created once, kept in a static field, and reused on later clicks.
-		if (optionsForm == null)
+		if (propertiesForm == null)
 		{
-			TabbedEditorForm optionsForm = new TabbedEditorForm();
-			optionsForm.Font = Font;
-			MainForm.optionsForm = optionsForm;
+			TabbedEditorForm propertiesForm = new TabbedEditorForm();
+			propertiesForm.Font = Font;
+			MainForm.propertiesForm = propertiesForm;
 		}
 		IComponentPropertiesControl control = null;
 		foreach (DictionaryEntry item in properties)
@@ -1434,8 +1434,8 @@ internal sealed class MainForm : Form
 			control.InputDescription = ((!string.IsNullOrEmpty(arguments.InputDescription)) ? (arguments.InputDescription + ':') : null);
 			break;
 		}
-		optionsForm.AddPropertyPages(properties);
-		if (DialogResult.OK == optionsForm.ShowDialog(this))
+		propertiesForm.AddPropertyPages(properties);
+		if (DialogResult.OK == propertiesForm.ShowDialog(this))
 		{
 			Utility utility = Data.BasicUtilities.Find((Utility basicUtility) => string.Equals(basicUtility.Schema, arguments.File, StringComparison.Ordinal));
 			// The edited collection is written back to the Utility only when the dialog returns
@@ -1493,11 +1493,11 @@ internal sealed class MainForm : Form
 
 	private void tbClear_Click(object sender, EventArgs e)
 	{
-		if (aboutForm == null)
+		if (itemListForm == null)
 		{
-			ItemListForm aboutForm = new ItemListForm();
-			aboutForm.Font = Font;
-			MainForm.aboutForm = aboutForm;
+			ItemListForm itemListForm = new ItemListForm();
+			itemListForm.Font = Font;
+			MainForm.itemListForm = itemListForm;
 		}
 	}
 
@@ -1626,7 +1626,7 @@ internal sealed class MainForm : Form
 		SetModified(Data.Area.Settings);
 	}
 
-	private void textBox1_MouseDown(object sender, MouseEventArgs e)
+	private void txtAbout_MouseDown(object sender, MouseEventArgs e)
 	{
 		NativeMethods.HideCaret(txtAbout.Handle);
 	}
