@@ -171,10 +171,9 @@ internal sealed class MainForm : Form
 
 	public MainForm()
 	{
-		Icon iconMain = Images.IconMain;
 		Font = SystemFonts.MessageBoxFont;
 		base.Cursor = Cursors.AppStarting;
-		base.Icon = iconMain;
+		base.Icon = Images.IconMain;
 		InitializeComponent();
 		btnBack.Image = Images.ImageBack16;
 		btnClose.Image = Images.ImageExit16;
@@ -760,7 +759,7 @@ internal sealed class MainForm : Form
 	{
 		// Closing checks unsaved changes first. Cancel, or a failed save after Yes, aborts the
 		// close before the running-job check is reached.
-		if (modified != 0)
+		if (modified != Data.Area.None)
 		{
 			List<string> list = new List<string>();
 			if ((modified & Data.Area.Settings) != 0)
@@ -810,8 +809,7 @@ internal sealed class MainForm : Form
 	protected override void OnClosed(EventArgs e)
 	{
 		// Mirrors the Initialize calls made in Loader_Loaded for every loaded component.
-		ComponentInfo[] loaded = ComponentInfo.Loaded;
-		foreach (ComponentInfo componentInfo in loaded)
+		foreach (ComponentInfo componentInfo in ComponentInfo.Loaded)
 		{
 			componentInfo.Uninitialize();
 		}
@@ -851,8 +849,7 @@ internal sealed class MainForm : Form
 
 	private static bool GetStopping()
 	{
-		bool result = stopping;
-		return result;
+		return stopping;
 	}
 
 	private void SetDescription()
@@ -862,8 +859,7 @@ internal sealed class MainForm : Form
 		if (!string.IsNullOrEmpty(licenseName))
 		{
 			text += EncodedStringLookup.gz(1894381322);
-			string text2 = licenseName;
-			foreach (char c in text2)
+			foreach (char c in licenseName)
 			{
 				// Each licence-name character is appended as its signed 16-bit code after a fixed
 				// prefix. For example, 'A' gives 65 and U+FFFF gives -1.
@@ -886,9 +882,8 @@ internal sealed class MainForm : Form
 		{
 			Schema schema = cbRecent.SelectedItem as Schema;
 			string text = ((schema != null) ? Path.GetFileNameWithoutExtension(schema.File) : null);
-			RegisterForm form = new RegisterForm(WebSource.RegisterExecutorForSchema, text, error.Message);
-			form.Font = Font;
-			RegisterForm registerForm = form;
+			RegisterForm registerForm = new RegisterForm(WebSource.RegisterExecutorForSchema, text, error.Message);
+			registerForm.Font = Font;
 			if (DialogResult.OK == registerForm.ShowDialog())
 			{
 				flowLayoutPanel1.Controls.Remove(btnPurchase);
@@ -898,8 +893,7 @@ internal sealed class MainForm : Form
 
 	private IProgressControl pcMain_CreateProgress(ProgressControlInfo info)
 	{
-		IProgressControl result = pcMain.CreateProgress(info);
-		return result;
+		return pcMain.CreateProgress(info);
 	}
 
 	private void pcMain_WriteInfo(string text, string format)
@@ -914,7 +908,7 @@ internal sealed class MainForm : Form
 	/// </summary>
 	private void Loader_Loaded(Data.Area components)
 	{
-		if (components != 0)
+		if (components != Data.Area.None)
 		{
 			if ((components & Data.Area.Settings) != 0)
 			{
@@ -926,8 +920,7 @@ internal sealed class MainForm : Form
 			}
 			return;
 		}
-		ComponentInfo[] loaded = ComponentInfo.Loaded;
-		foreach (ComponentInfo componentInfo in loaded)
+		foreach (ComponentInfo componentInfo in ComponentInfo.Loaded)
 		{
 			componentInfo.Initialize();
 		}
@@ -960,18 +953,15 @@ internal sealed class MainForm : Form
 		// survives. The window state itself is stored separately.
 		if (WindowState == FormWindowState.Normal)
 		{
-			Size size = Size;
-			AppSettings.GetInstance().SetWidth(size.Width);
-			AppSettings.GetInstance().SetHeight(size.Height);
+			AppSettings.GetInstance().SetWidth(Width);
+			AppSettings.GetInstance().SetHeight(Height);
 			AppSettings.GetInstance().SetX(Location.X);
 			AppSettings.GetInstance().SetY(Location.Y);
 		}
 		else
 		{
-			Size size2 = RestoreBounds.Size;
-			AppSettings.GetInstance().SetWidth(size2.Width);
-			size2 = RestoreBounds.Size;
-			AppSettings.GetInstance().SetHeight(size2.Height);
+			AppSettings.GetInstance().SetWidth(RestoreBounds.Width);
+			AppSettings.GetInstance().SetHeight(RestoreBounds.Height);
 			AppSettings.GetInstance().SetX(RestoreBounds.Location.X);
 			AppSettings.GetInstance().SetY(RestoreBounds.Location.Y);
 		}
@@ -982,7 +972,7 @@ internal sealed class MainForm : Form
 	private void SetModified(Data.Area component)
 	{
 		// Areas accumulate by OR across edits. Passing None clears them all and disables Save.
-		if (component != 0)
+		if (component != Data.Area.None)
 		{
 			btnSave.Enabled = true;
 			modified |= component;
@@ -1042,10 +1032,10 @@ internal sealed class MainForm : Form
 			vtcMain.TabPages.Remove(tpProgress);
 		}
 		vtcMain.ResumeLayout();
-		int num = vtcMain.TabPages.IndexOf(selectedTab);
+		int index = vtcMain.TabPages.IndexOf(selectedTab);
 		// IndexOf returns -1 when the previously selected tab was just removed, so selection falls
 		// back to the first page. An index of 0 also lands on 0.
-		vtcMain.SelectedIndex = ((num > 0) ? num : 0);
+		vtcMain.SelectedIndex = ((index > 0) ? index : 0);
 	}
 
 	private void btnBack_Click(object sender, EventArgs e)
@@ -1110,9 +1100,8 @@ internal sealed class MainForm : Form
 
 	private void btnPurchase_Click(object sender, EventArgs e)
 	{
-		RegisterForm form = new RegisterForm(WebSource.Register, null, null);
-		form.Font = Font;
-		RegisterForm registerForm = form;
+		RegisterForm registerForm = new RegisterForm(WebSource.Register, null, null);
+		registerForm.Font = Font;
 		if (DialogResult.OK == registerForm.ShowDialog(this))
 		{
 			flowLayoutPanel1.Controls.Remove(btnPurchase);
@@ -1343,9 +1332,8 @@ internal sealed class MainForm : Form
 	{
 		if (schemaManagerForm == null)
 		{
-			SelectSchemaForm selectSchemaForm = new SelectSchemaForm(SchemaManagerMode.RecentArgumentList);
-			selectSchemaForm.Font = Font;
-			schemaManagerForm = selectSchemaForm;
+			schemaManagerForm = new SelectSchemaForm(SchemaManagerMode.RecentArgumentList);
+			schemaManagerForm.Font = Font;
 			schemaManagerForm.Initialize(Data.Options.SchemaFolders, Array.ConvertAll(ComponentInfo.Loaded, GetComponentId));
 		}
 		Schema schema = cbRecent.SelectedItem as Schema;
@@ -1353,7 +1341,7 @@ internal sealed class MainForm : Form
 		schemaManagerForm.SelectedFile = ((schema != null) ? schema.File : null);
 		if (DialogResult.OK == schemaManagerForm.ShowDialog(this))
 		{
-			bool flag = false;
+			bool changed = false;
 			// The loop walks backwards so RemoveAt is safe. Favorites no longer ticked in the
 			// dialog are removed, using a case-insensitive path match.
 			for (int position = Data.Favorites.Count - 1; position >= 0; position--)
@@ -1361,21 +1349,20 @@ internal sealed class MainForm : Form
 				if (!Array.Exists(schemaManagerForm.FavoriteFiles, (string file) => string.Equals(file, Data.Favorites[position].File, StringComparison.OrdinalIgnoreCase)))
 				{
 					Data.Favorites.RemoveAt(position);
-					flag = true;
+					changed = true;
 				}
 			}
-			string[] favoriteFiles = schemaManagerForm.FavoriteFiles;
-			foreach (string schemaFile in favoriteFiles)
+			foreach (string schemaFile in schemaManagerForm.FavoriteFiles)
 			{
 				if (!Data.Favorites.Exists((Schema recentFile) => string.Equals(schemaFile, recentFile.File, StringComparison.OrdinalIgnoreCase)))
 				{
 					Data.Favorites.Add(new Schema(schemaFile));
-					flag = true;
+					changed = true;
 				}
 			}
 			// After merging, favorites are kept ordered by name, ignoring case.
 			Data.Favorites.Sort(CompareSchemaNames);
-			if (flag)
+			if (changed)
 			{
 				SetModified(Data.Area.Favorites);
 			}
@@ -1404,8 +1391,8 @@ internal sealed class MainForm : Form
 		OrderedDictionary dictionary = new OrderedDictionary();
 		if (control != null)
 		{
-			Utility obj = Data.BasicUtilities.Find((Utility utility) => string.Equals(utility.Schema, schema.File, StringComparison.Ordinal));
-			dictionary.Add(control, obj.Properties.Clone());
+			Utility utility = Data.BasicUtilities.Find((Utility u) => string.Equals(u.Schema, schema.File, StringComparison.Ordinal));
+			dictionary.Add(control, utility.Properties.Clone());
 		}
 		return dictionary;
 	}
@@ -1422,9 +1409,8 @@ internal sealed class MainForm : Form
 		// The dialog is created once, kept in a static field, and reused on later clicks.
 		if (propertiesForm == null)
 		{
-			TabbedEditorForm propertiesForm = new TabbedEditorForm();
+			propertiesForm = new TabbedEditorForm();
 			propertiesForm.Font = Font;
-			MainForm.propertiesForm = propertiesForm;
 		}
 		IComponentPropertiesControl control = null;
 		foreach (DictionaryEntry item in properties)
@@ -1495,9 +1481,8 @@ internal sealed class MainForm : Form
 	{
 		if (itemListForm == null)
 		{
-			ItemListForm itemListForm = new ItemListForm();
+			itemListForm = new ItemListForm();
 			itemListForm.Font = Font;
-			MainForm.itemListForm = itemListForm;
 		}
 	}
 
@@ -1661,19 +1646,16 @@ internal sealed class MainForm : Form
 
 	private static string GetComponentId(ComponentInfo info)
 	{
-		string result = info.Id;
-		return result;
+		return info.Id;
 	}
 
 	private static string GetSchemaFile(Schema schema)
 	{
-		string file = schema.File;
-		return file;
+		return schema.File;
 	}
 
 	private static int CompareSchemaNames(Schema first, Schema second)
 	{
-		int result = string.Compare(first.Name, second.Name, true);
-		return result;
+		return string.Compare(first.Name, second.Name, true);
 	}
 }

@@ -44,13 +44,12 @@ internal sealed partial class TabbedEditorForm : Form
 
 	protected override void OnClosed(EventArgs e)
 	{
-		int num = this.tabControl.TabPages.Count - 1;
+		int index = this.tabControl.TabPages.Count - 1;
 		// Counts down because RemoveAt shifts later pages left, so counting up would skip pages.
-		while (num >= 0)
+		while (index >= 0)
 		{
-			TabPage tabPage = this.tabControl.TabPages[num];
-			bool flag = tabPage.Controls.Count > 0;
-			if (flag)
+			TabPage tabPage = this.tabControl.TabPages[index];
+			if (tabPage.Controls.Count > 0)
 			{
 				// The first control must implement IComponentPropertiesControl; any other control
 				// throws InvalidCastException.
@@ -60,8 +59,8 @@ internal sealed partial class TabbedEditorForm : Form
 				componentPropertiesControl.PropertiesChanged -= new EventHandler(this.Properties_Changed);
 				tabPage.Controls.Clear();
 			}
-			this.tabControl.TabPages.RemoveAt(num);
-			num--;
+			this.tabControl.TabPages.RemoveAt(index);
+			index--;
 		}
 		base.OnClosed(e);
 	}

@@ -178,21 +178,21 @@ internal sealed partial class MainForm : System.Windows.Forms.Form
     protected override void OnLoad(EventArgs e)
     {
         base.OnLoad(e);
-        string[] array = Environment.GetCommandLineArgs();
+        string[] arguments = Environment.GetCommandLineArgs();
         try
         {
             OutlookExecutor.Logon.InitializeMAPI();
             // Profile choice: a single command-line argument names the profile; otherwise the only
             // profile is used when exactly one exists; otherwise null is passed.
-            if (!OutlookExecutor.Logon.Initialize(array.Length == 2 ? array[1] : OutlookExecutor.Logon.Profiles.Count == 1 ? OutlookExecutor.Logon.Profiles[0] : null))
+            if (!OutlookExecutor.Logon.Initialize(arguments.Length == 2 ? arguments[1] : OutlookExecutor.Logon.Profiles.Count == 1 ? OutlookExecutor.Logon.Profiles[0] : null))
             {
                 // A failed Initialize is turned into an exception so it reaches the same catch
                 // path as any MAPI error.
                 throw new Exception();
             }
-            foreach (string text2 in OutlookExecutor.Logon.EmailAccounts)
+            foreach (string account in OutlookExecutor.Logon.EmailAccounts)
             {
-                accountsListBox.Items.Add(text2);
+                accountsListBox.Items.Add(account);
             }
         }
         catch
